@@ -33,7 +33,7 @@ namespace NorleLix
 
         private void OnDestroy()
         {
-            harmony.UnpatchSelf();
+            harmony.UnpatchAll(harmony.Id);
         }
 
         public void createPrefabContainer()

@@ -12,7 +12,7 @@ namespace NorleLix
         public string skin;
     
     
-        public MaterialPack(Material body, Material body2, Material face,string monsterName, string skinName)
+        public MaterialPack(Material face, Material body, Material body2,string monsterName, string skinName)
         {
             animal = monsterName;
             this.face = face;
