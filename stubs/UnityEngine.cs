@@ -221,11 +221,7 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
-    {
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
     }
 
@@ -420,7 +416,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine("[Info] " + message);
         public static void LogWarning(object message) => Console.WriteLine("[Warning] " + message);
         public static void LogError(object message) => Console.WriteLine("[Error] " + message);
     }
