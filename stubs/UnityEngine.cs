@@ -16,23 +16,20 @@ namespace UnityEngine
 
         public static implicit operator bool(Object obj) => (object)obj != null;
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-
         // Copies the whole hierarchy with its components' field values; references to parts of the
         // original are pointed at the copied parts. The copy wakes when it is active.
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        public static GameObject Instantiate(GameObject original, Transform parent = null)
         {
-            GameObject source = original is Component c ? c.gameObject : (GameObject)(Object)original;
             var map = new Dictionary<Object, Object>();
-            GameObject copy = CopyTree(source, map);
-            copy.name = source.name + "(Clone)";
+            GameObject copy = CopyTree(original, map);
+            copy.name = original.name + "(Clone)";
             copy.transform.parent = parent;
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
             {
                 CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map);
             }
             copy.WakeAll();
-            return (T)map[original];
+            return copy;
         }
 
         private static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
@@ -96,19 +93,11 @@ namespace UnityEngine
             return copy;
         }
 
-        public static void Destroy(Object obj)
+        public static void Destroy(GameObject gameObject)
         {
-            if (obj is GameObject gameObject)
-            {
-                gameObject.transform.parent = null;
-                foreach (var component in gameObject.GetComponentsInChildren<Component>(true))
-                    component.CallDestroy();
-            }
-            else if (obj is Component component)
-            {
+            gameObject.transform.parent = null;
+            foreach (var component in gameObject.GetComponentsInChildren<Component>(true))
                 component.CallDestroy();
-                component.gameObject.m_components.Remove(component);
-            }
         }
 
         // There is no scene loading in the stand-in, so every object already outlives a scene.
