@@ -208,10 +208,10 @@ public class EffectList
     {
         public GameObject m_prefab;
         public bool m_enabled = true;
-        public int m_variant = -1;
+        public int m_variant;
         public bool m_attach;
         public bool m_scale;
-        public string m_childTransform = "";
+        public string m_childTransform;
     }
 }
 
