@@ -16,11 +16,11 @@ public class SE_bleed : StatusEffect
     {
         m_name = "Bleeding";
         name = "Bleeding";
-        // Adds one pair, Slash set to Resistant. Each Awake call appends another pair to m_mods.
+        // Adds one pair, Slash set to Weak. Each Awake call appends another pair to m_mods.
         HitData.DamageModPair damageModPair = default;
 
         damageModPair.m_type = HitData.DamageType.Slash;
-        damageModPair.m_modifier = HitData.DamageModifier.Resistant;
+        damageModPair.m_modifier = HitData.DamageModifier.Weak;
         m_mods.Add(damageModPair);
     }
 

@@ -20,8 +20,8 @@ public class SE_crushed : StatusEffect
         HitData.DamageModPair damageModPair = default;
 
         damageModPair.m_type = HitData.DamageType.Blunt;
-        // One pair, Blunt set to Resistant; each Awake call appends another.
-        damageModPair.m_modifier = HitData.DamageModifier.Resistant;
+        // One pair, Blunt set to Weak; each Awake call appends another.
+        damageModPair.m_modifier = HitData.DamageModifier.Weak;
         m_mods.Add(damageModPair);
     }
 

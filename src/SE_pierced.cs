@@ -17,9 +17,9 @@ public class SE_pierced : StatusEffect
         m_name = "Pierced";
         name = "Pierced";
         HitData.DamageModPair damageModPair = default;
-        // One pair, Pierce set to Resistant; each Awake call appends another.
+        // One pair, Pierce set to Weak; each Awake call appends another.
         damageModPair.m_type = HitData.DamageType.Pierce;
-        damageModPair.m_modifier = HitData.DamageModifier.Resistant;
+        damageModPair.m_modifier = HitData.DamageModifier.Weak;
         m_mods.Add(damageModPair);
     }
 

@@ -33,7 +33,7 @@ public class StatusEffectTests
     }
 
     [Fact]
-    public void Wounds_MakeTheirDamageTypeResistant_AndAgeFasterUnderBandages()
+    public void Wounds_MakeTheirDamageTypeWeak_AndAgeFasterUnderBandages()
     {
         var builder = new StatusEffectBuilder();
         var bleed = ScriptableObject.CreateInstance<SE_bleed>();
@@ -51,9 +51,9 @@ public class StatusEffectTests
             Assert.Equal(1f, wound.m_time);
             Assert.Equal(59f, wound.m_ttl);
         }
-        Assert.Equal(HitData.DamageModifier.Resistant, modifiers.m_slash);
-        Assert.Equal(HitData.DamageModifier.Resistant, modifiers.m_pierce);
-        Assert.Equal(HitData.DamageModifier.Resistant, modifiers.m_blunt);
+        Assert.Equal(HitData.DamageModifier.Weak, modifiers.m_slash);
+        Assert.Equal(HitData.DamageModifier.Weak, modifiers.m_pierce);
+        Assert.Equal(HitData.DamageModifier.Weak, modifiers.m_blunt);
 
         var bandages = ScriptableObject.CreateInstance<SE_Bandages>();
         builder.setBadgaesStatus(bandages, null);
