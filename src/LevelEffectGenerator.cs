@@ -100,11 +100,11 @@ namespace NorleLix
 
             if (maxAmount == 3)
             {
-                if (lvl > 3)
+                if (lvl > 2)
                 {
                     return baseLevelEffectSetupValue.enabledObjectLevel3;
                 }
-                if (lvl > 2)
+                if (lvl > 1)
                 {
                     return baseLevelEffectSetupValue.enabledObjectLevel2;
                 }

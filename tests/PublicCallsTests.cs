@@ -116,6 +116,18 @@ public class PublicCallsTests
         Assert.Null(hive.GetComponentInChildren<LevelEffects>());
         Assert.Equal(6, deerEffects.m_levelSetups.Count);
         Assert.All(deerEffects.m_levelSetups, x => Assert.Same(antler, x.m_enableObject));
+
+        // With three setups, the three added ones show the base antler, then level 2's, then level 3's.
+        GameObject deer3 = Monster("Deer", "Visual/DeerMesh");
+        GameObject visual3 = deer3.transform.Find("Visual").gameObject;
+        GameObject antler1 = Host.Child(visual3, "Antler1");
+        LevelEffects threeSetups = visual3.AddComponent<LevelEffects>();
+        threeSetups.m_character = deer3.GetComponent<Humanoid>();
+        GameObject[] antlers = { Host.Child(visual3, "Antler2"), Host.Child(visual3, "Antler3"), Host.Child(visual3, "Antler4") };
+        threeSetups.m_levelSetups.AddRange(antlers.Select(x => new LevelEffects.LevelSetup { m_enableObject = x }));
+        manager.setupMonsterList(new List<GameObject> { deer3 });
+        manager.changeMonsterResistance();
+        Assert.Equal(new[] { antler1, antlers[0], antlers[1] }, threeSetups.m_levelSetups.Skip(3).Select(x => x.m_enableObject));
     }
 
     [Fact]
