@@ -23,6 +23,7 @@ public class ItemSetBuilder
 	public void createMaterialPacks(ModResourceLoader modResourceLoader)
 	{
 		this.modResourceLoader = modResourceLoader;
+		materialPacks.Clear();
 		buildPack(this.modResourceLoader.loxFace_Default, this.modResourceLoader.loxtBody_Default, this.modResourceLoader.loxFur_Default, "Lox", "Default");
 		buildPack(this.modResourceLoader.loxFace_Albino, this.modResourceLoader.loxtBody_Albino, this.modResourceLoader.loxFur_Albino, "Lox", "Albino");
 		buildPack(this.modResourceLoader.loxFace_Black, this.modResourceLoader.loxtBody_Black, this.modResourceLoader.loxFur_Black, "Lox", "Black");
@@ -69,6 +70,10 @@ public class ItemSetBuilder
 
 	public void setupFurRandomizerForMonster(GameObject monster)
 	{
+		if (monster.GetComponent<FurRandomizer>() != null)
+		{
+			return;
+		}
 		FurRandomizer furRandomizer = monster.AddComponent<FurRandomizer>();
 	}
 }

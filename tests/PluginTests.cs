@@ -63,7 +63,8 @@ public class PluginTests : IDisposable
         Assert.Empty(boar.GetComponentsInChildren<FurRandomizer>(true));
 
         Host.StartWorld(prefabs);
-        Assert.All(creatures, c => Assert.Equal(2, c.GetComponentsInChildren<FurRandomizer>(true).Length));
+        Assert.Equal(32, ItemSetBuilder.materialPacks.Count);
+        Assert.All(creatures, c => Assert.Single(c.GetComponentsInChildren<FurRandomizer>(true)));
     }
 
     [Fact]
