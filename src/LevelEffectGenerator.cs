@@ -7,6 +7,7 @@ namespace NorleLix
         private BaseLevelEffectSetupValue baseLevelEffectSetupValue = new BaseLevelEffectSetupValue();
         public void CreateVisuals(LevelEffects levelEffects)
         {
+            baseLevelEffectSetupValue = new BaseLevelEffectSetupValue();
             baseLevelEffectSetupValue.getSetup(levelEffects);
 
             

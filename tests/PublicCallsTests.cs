@@ -104,7 +104,7 @@ public class PublicCallsTests
         deerEffects.m_levelSetups.Add(new LevelEffects.LevelSetup { m_enableObject = Host.Child(visual, "Antler2") });
         deerEffects.m_levelSetups.Add(new LevelEffects.LevelSetup { m_enableObject = Host.Child(visual, "Antler3") });
         var manager = new MonsterManager();
-        manager.setupMonsterList(new List<GameObject> { troll, lox, hive, deer, new GameObject("Rock") });
+        manager.setupMonsterList(new List<GameObject> { deer, troll, lox, hive, new GameObject("Rock") });
         manager.changeMonsterResistance();
 
         LevelEffects trollEffects = troll.transform.Find("Visual").GetComponent<LevelEffects>();
@@ -112,6 +112,7 @@ public class PublicCallsTests
         Assert.Same(troll.GetComponent<Humanoid>(), trollEffects.m_character);
         Assert.Equal(new[] { 1.05f, 1.1f, 1.15f, 1.2f, 1.25f, 1.3f }, trollEffects.m_levelSetups.Select(x => x.m_scale), new FloatComparer());
         Assert.Equal(0.05f, trollEffects.m_levelSetups[0].m_hue, 4);
+        Assert.All(trollEffects.m_levelSetups, x => Assert.Null(x.m_enableObject));
         Assert.Same(lox.transform.Find("Visual/offset/Body").GetComponent<SkinnedMeshRenderer>(), lox.transform.Find("Visual").GetComponent<LevelEffects>().m_mainRender);
         Assert.Null(hive.GetComponentInChildren<LevelEffects>());
         Assert.Equal(6, deerEffects.m_levelSetups.Count);
