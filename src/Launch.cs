@@ -61,16 +61,16 @@ namespace NorleLix
         }
 
         [HarmonyPatch(typeof(Game), nameof(Game.Awake))]
-        public static class Game_Awake_Path
+        public static class Game_Awake_Patch
         {
             public static void Prefix()
             {
-                ZNetScene_Awake_Path.hasSpawned = false;
+                ZNetScene_Awake_Patch.hasSpawned = false;
             }
         }
 
         [HarmonyPatch(typeof(ObjectDB), nameof(ObjectDB.CopyOtherDB))]
-        public static class Object_CopyOtherDB_Path
+        public static class ObjectDB_CopyOtherDB_Patch
         {
             public static void Postfix()
             {
@@ -82,7 +82,7 @@ namespace NorleLix
         }
 
         [HarmonyPatch(typeof(ObjectDB), nameof(ObjectDB.Awake))]
-        public static class ObjectDB_Awake_Path
+        public static class ObjectDB_Awake_Patch
         {
             public static void Postfix()
             {
@@ -94,7 +94,7 @@ namespace NorleLix
         }
 
         [HarmonyPatch(typeof(Character), nameof(Character.OnDeath))]
-        public static class Character_OnDeath_Path
+        public static class Character_OnDeath_Patch
         {
             public static bool hasSpawned = false;
             public static void Prefix(Character __instance)
@@ -126,7 +126,7 @@ namespace NorleLix
         }
 
         [HarmonyPatch(typeof(LevelEffects), "SetupLevelVisualization")]
-        public static class LevelEffects_Awake_Path
+        public static class LevelEffects_SetupLevelVisualization_Patch
         {
             public static bool hasSpawned = false;
             public static bool Prefix(LevelEffects __instance, int level)
@@ -137,7 +137,7 @@ namespace NorleLix
                 }
                 LevelEffects.LevelSetup levelSetup = __instance.m_levelSetups[level - 2];
                 __instance.transform.localScale = new Vector3(levelSetup.m_scale, levelSetup.m_scale, levelSetup.m_scale);
-                if ((bool)(UnityEngine.Object)__instance.m_mainRender)
+                if (__instance.m_mainRender != null)
                 {
                     Material[] sharedMaterials = __instance.m_mainRender.sharedMaterials;
                     sharedMaterials[0] = new Material(sharedMaterials[0]);
@@ -150,9 +150,9 @@ namespace NorleLix
                     string key = Utils.GetPrefabName(__instance.m_character.gameObject) + level.ToString();
                     LevelEffects.m_materials[key] = sharedMaterials[0];
                 }
-                if ((bool)(UnityEngine.Object)__instance.m_baseEnableObject)
+                if (__instance.m_baseEnableObject != null)
                     __instance.m_baseEnableObject.SetActive(false);
-                if (!(bool)(UnityEngine.Object)levelSetup.m_enableObject)
+                if (levelSetup.m_enableObject == null)
                     return false;
                 levelSetup.m_enableObject.SetActive(true);
 
@@ -161,7 +161,7 @@ namespace NorleLix
         }
 
         [HarmonyPatch(typeof(ZNetScene), nameof(ZNetScene.Awake))]
-        public static class ZNetScene_Awake_Path
+        public static class ZNetScene_Awake_Patch
         {
             public static bool hasSpawned = false;
             public static void Prefix(ZNetScene __instance)
@@ -177,14 +177,14 @@ namespace NorleLix
                         return;
                     }
                     itemSetBuilder.createMaterialPacks(modResourceLoader);
-                    GameObject loxPrefab = __instance.m_prefabs.Find((GameObject x) => x.name == "Wolf");
+                    GameObject wolfPrefab = __instance.m_prefabs.Find((GameObject x) => x.name == "Wolf");
                     GameObject neckPrefab = __instance.m_prefabs.Find((GameObject x) => x.name == "Neck");
                     GameObject hare = __instance.m_prefabs.Find((GameObject x) => x.name == "Hare");
                     GameObject seaSerpent = __instance.m_prefabs.Find((GameObject x) => x.name == "Serpent");
                     GameObject drake = __instance.m_prefabs.Find((GameObject x) => x.name == "Hatchling");
                     GameObject lox = __instance.m_prefabs.Find((GameObject x) => x.name == "Lox");
                     
-                    itemSetBuilder.setupFurRandomizerForMonster(loxPrefab);
+                    itemSetBuilder.setupFurRandomizerForMonster(wolfPrefab);
                     itemSetBuilder.setupFurRandomizerForMonster(neckPrefab);
                     itemSetBuilder.setupFurRandomizerForMonster(hare);
                     itemSetBuilder.setupFurRandomizerForMonster(seaSerpent);
