@@ -95,7 +95,7 @@ namespace NorleLix
             setSkin(materialPack);
         }
 
-        private void setSkin(MaterialPack m_materialPack)
+        private void setSkin(MaterialPack materialPack)
         {
             String name = gameObject.name;
             name = editZnetName(name);
@@ -103,41 +103,41 @@ namespace NorleLix
             switch (name)
             {
                 case "Lox":
-                    var tempMaterial1 = face.materials;
-                    tempMaterial1[0] = new Material(m_materialPack.body);
-                    face.materials = tempMaterial1;
-                    var tempMaterial2 = body.materials;
-                    tempMaterial2[0] = new Material(m_materialPack.body);
-                    body.materials = tempMaterial2;
-                    var tempMaterial3 = fur.materials;
-                    tempMaterial3[0] = new Material(m_materialPack.body2);
-                    fur.materials = tempMaterial3;
-                    var tempMaterial4 = face.sharedMaterials;
-                    tempMaterial4[1] = new Material(m_materialPack.face);
-                    face.sharedMaterials = tempMaterial4;
-                    var tempMaterial5 = body.sharedMaterials;
-                    tempMaterial5[0] = new Material(m_materialPack.body);
-                    body.sharedMaterials = tempMaterial5;
-                    var tempMaterial6 = fur.sharedMaterials;
-                    tempMaterial6[0] = new Material(m_materialPack.body2);
-                    fur.sharedMaterials = tempMaterial6;
+                    var faceMaterials = face.materials;
+                    faceMaterials[0] = new Material(materialPack.body);
+                    face.materials = faceMaterials;
+                    var bodyMaterials = body.materials;
+                    bodyMaterials[0] = new Material(materialPack.body);
+                    body.materials = bodyMaterials;
+                    var furMaterials = fur.materials;
+                    furMaterials[0] = new Material(materialPack.body2);
+                    fur.materials = furMaterials;
+                    var faceSharedMaterials = face.sharedMaterials;
+                    faceSharedMaterials[1] = new Material(materialPack.face);
+                    face.sharedMaterials = faceSharedMaterials;
+                    var bodySharedMaterials = body.sharedMaterials;
+                    bodySharedMaterials[0] = new Material(materialPack.body);
+                    body.sharedMaterials = bodySharedMaterials;
+                    var furSharedMaterials = fur.sharedMaterials;
+                    furSharedMaterials[0] = new Material(materialPack.body2);
+                    fur.sharedMaterials = furSharedMaterials;
                     break;
                 case "Hare":
                 case "Serpent":
                 case "Neck":
                 case "Wolf":
-                    body.sharedMaterial = new Material(m_materialPack.face);
-                    body.material = new Material(m_materialPack.face);
+                    body.sharedMaterial = new Material(materialPack.face);
+                    body.material = new Material(materialPack.face);
                     break;
                 case "Hatchling":
-                    var tempMaterial7 = face.materials;
-                    tempMaterial7[0] = new Material(m_materialPack.body);
-                    face.materials = tempMaterial7;
-                    body.materials = tempMaterial7;
-                    fur.materials = tempMaterial7;
-                    face.sharedMaterials = tempMaterial7;
-                    body.sharedMaterials = tempMaterial7;
-                    fur.sharedMaterials = tempMaterial7;
+                    var materials = face.materials;
+                    materials[0] = new Material(materialPack.body);
+                    face.materials = materials;
+                    body.materials = materials;
+                    fur.materials = materials;
+                    face.sharedMaterials = materials;
+                    body.sharedMaterials = materials;
+                    fur.sharedMaterials = materials;
                     break;
             }
         }
@@ -210,8 +210,7 @@ namespace NorleLix
             name = editZnetName(name);
 
 
-            List<MaterialPack> sillectedList = materialPacks.FindAll(x => x.animal == name);
-            m_materials = sillectedList;
+            m_materials = materialPacks.FindAll(x => x.animal == name);
 
             switch (name)
             {

@@ -74,6 +74,6 @@ public class ItemSetBuilder
 		{
 			return;
 		}
-		FurRandomizer furRandomizer = monster.AddComponent<FurRandomizer>();
+		monster.AddComponent<FurRandomizer>();
 	}
 }
