@@ -20,43 +20,43 @@ public class FxReplacment
 		{
 			return;
 		}
-		SpawnArea component = gameObject.GetComponent<SpawnArea>();
-		if (component != null)
+		SpawnArea spawnArea = gameObject.GetComponent<SpawnArea>();
+		if (spawnArea != null)
 		{
-			EffectList spawnEffects = component.m_spawnEffects;
+			EffectList spawnEffects = spawnArea.m_spawnEffects;
 			if (spawnEffects != null)
 			{
 				findEffectsAndChange(spawnEffects.m_effectPrefabs);
 			}
 		}
-		Destructible component2 = gameObject.GetComponent<Destructible>();
-		if (component2 != null)
+		Destructible destructible = gameObject.GetComponent<Destructible>();
+		if (destructible != null)
 		{
-			EffectList hitEffect = component2.m_hitEffect;
+			EffectList hitEffect = destructible.m_hitEffect;
 			if (hitEffect != null)
 			{
 				findEffectsAndChange(hitEffect.m_effectPrefabs);
 			}
-			EffectList destroyedEffect = component2.m_destroyedEffect;
+			EffectList destroyedEffect = destructible.m_destroyedEffect;
 			if (destroyedEffect != null)
 			{
 				findEffectsAndChange(destroyedEffect.m_effectPrefabs);
 			}
 		}
-		Projectile component3 = gameObject.GetComponent<Projectile>();
-		if (component3 != null)
+		Projectile projectile = gameObject.GetComponent<Projectile>();
+		if (projectile != null)
 		{
-			EffectList hitEffects = component3.m_hitEffects;
+			EffectList hitEffects = projectile.m_hitEffects;
 			if (hitEffects != null)
 			{
 				findEffectsAndChange(hitEffects.m_effectPrefabs);
 			}
-			EffectList hitWaterEffects = component3.m_hitWaterEffects;
+			EffectList hitWaterEffects = projectile.m_hitWaterEffects;
 			if (hitWaterEffects != null)
 			{
 				findEffectsAndChange(hitWaterEffects.m_effectPrefabs);
 			}
-			EffectList spawnOnHitEffects = component3.m_spawnOnHitEffects;
+			EffectList spawnOnHitEffects = projectile.m_spawnOnHitEffects;
 			if (spawnOnHitEffects != null)
 			{
 				findEffectsAndChange(spawnOnHitEffects.m_effectPrefabs);
@@ -66,25 +66,25 @@ public class FxReplacment
 
 	public void ReplaceOnVegetation(GameObject gameObject)
 	{
-		Pickable component = gameObject.GetComponent<Pickable>();
-		if (component != null)
+		Pickable pickable = gameObject.GetComponent<Pickable>();
+		if (pickable != null)
 		{
-			fixPlant(component);
+			fixPlant(pickable);
 		}
-		Destructible component2 = gameObject.GetComponent<Destructible>();
-		if (component2 != null)
+		Destructible destructible = gameObject.GetComponent<Destructible>();
+		if (destructible != null)
 		{
-			fixPDestructable(component2);
+			fixDestructible(destructible);
 		}
-		MineRock5 component3 = gameObject.GetComponent<MineRock5>();
-		if (component3 != null)
+		MineRock5 mineRock5 = gameObject.GetComponent<MineRock5>();
+		if (mineRock5 != null)
 		{
-			fixMineRock5(component3);
+			fixMineRock5(mineRock5);
 		}
-		MineRock component4 = gameObject.GetComponent<MineRock>();
-		if (component4 != null)
+		MineRock mineRock = gameObject.GetComponent<MineRock>();
+		if (mineRock != null)
 		{
-			fixMineRock(component4);
+			fixMineRock(mineRock);
 		}
 	}
 
@@ -97,42 +97,42 @@ public class FxReplacment
 		}
 	}
 
-	private void fixPDestructable(Destructible minerock5)
+	private void fixDestructible(Destructible destructible)
 	{
-		EffectList hitEffect = minerock5.m_hitEffect;
+		EffectList hitEffect = destructible.m_hitEffect;
 		if (hitEffect != null)
 		{
 			findEffectsAndChange(hitEffect.m_effectPrefabs);
 		}
-		EffectList destroyedEffect = minerock5.m_destroyedEffect;
+		EffectList destroyedEffect = destructible.m_destroyedEffect;
 		if (destroyedEffect != null)
 		{
 			findEffectsAndChange(destroyedEffect.m_effectPrefabs);
 		}
 	}
 
-	private void fixMineRock5(MineRock5 minerock5)
+	private void fixMineRock5(MineRock5 mineRock5)
 	{
-		EffectList hitEffect = minerock5.m_hitEffect;
+		EffectList hitEffect = mineRock5.m_hitEffect;
 		if (hitEffect != null)
 		{
 			findEffectsAndChange(hitEffect.m_effectPrefabs);
 		}
-		EffectList destroyedEffect = minerock5.m_destroyedEffect;
+		EffectList destroyedEffect = mineRock5.m_destroyedEffect;
 		if (destroyedEffect != null)
 		{
 			findEffectsAndChange(destroyedEffect.m_effectPrefabs);
 		}
 	}
 
-	private void fixMineRock(MineRock minerock5)
+	private void fixMineRock(MineRock mineRock)
 	{
-		EffectList hitEffect = minerock5.m_hitEffect;
+		EffectList hitEffect = mineRock.m_hitEffect;
 		if (hitEffect != null)
 		{
 			findEffectsAndChange(hitEffect.m_effectPrefabs);
 		}
-		EffectList destroyedEffect = minerock5.m_destroyedEffect;
+		EffectList destroyedEffect = mineRock.m_destroyedEffect;
 		if (destroyedEffect != null)
 		{
 			findEffectsAndChange(destroyedEffect.m_effectPrefabs);
@@ -212,15 +212,13 @@ public class FxReplacment
 		{
 			findEffectsAndChange(waterEffects.m_effectPrefabs);
 		}
-		FootStep component2 = gameObject.GetComponent<FootStep>();
-		if (component2 != null)
+		FootStep footStep = gameObject.GetComponent<FootStep>();
+		if (footStep != null)
 		{
-			List<FootStep.StepEffect> effects = component2.m_effects;
-			foreach (FootStep.StepEffect item in effects)
+			foreach (FootStep.StepEffect item in footStep.m_effects)
 			{
-				GameObject[] m_effectPrefabs = item.m_effectPrefabs;
 				List<GameObject> list = new List<GameObject>();
-				list.AddRange(m_effectPrefabs);
+				list.AddRange(item.m_effectPrefabs);
 				for (int i = 0; i < list.Count; i++)
 				{
 					if (list[i] == null)
@@ -228,12 +226,12 @@ public class FxReplacment
 						continue;
 					}
 					string name = list[i].name;
-					GameObject gameObject2 = allPrefabs.Find((GameObject x) => x.name == name);
-					if (gameObject2 == null)
+					GameObject replacement = allPrefabs.Find((GameObject x) => x.name == name);
+					if (replacement == null)
 					{
 						continue;
 					}
-					list[i] = gameObject2;
+					list[i] = replacement;
 				}
 				item.m_effectPrefabs = list.ToArray();
 			}
@@ -284,19 +282,19 @@ public class FxReplacment
 		{
 			return;
 		}
-		Piece component = gameObject.GetComponent<Piece>();
-		if (component != null)
+		Piece piece = gameObject.GetComponent<Piece>();
+		if (piece != null)
 		{
-			EffectList placeEffect = component.m_placeEffect;
+			EffectList placeEffect = piece.m_placeEffect;
 			if (placeEffect != null)
 			{
 				findEffectsAndChange(placeEffect.m_effectPrefabs);
 			}
 		}
-		WearNTear component2 = gameObject.GetComponent<WearNTear>();
-		if (component2 != null)
+		WearNTear wearNTear = gameObject.GetComponent<WearNTear>();
+		if (wearNTear != null)
 		{
-			EffectList hitEffect = component2.m_hitEffect;
+			EffectList hitEffect = wearNTear.m_hitEffect;
 			if (hitEffect != null)
 			{
 				findEffectsAndChange(hitEffect.m_effectPrefabs);
@@ -310,17 +308,15 @@ public class FxReplacment
 		{
 			return;
 		}
-		EffectList.EffectData[] array = effects;
-		for (int i = 0; i < array.Length; i++)
+		foreach (EffectList.EffectData effectData in effects)
 		{
-			EffectList.EffectData effectData = array[i];
-			if (!(effectData.m_prefab != null))
+			if (effectData.m_prefab == null)
 			{
 				continue;
 			}
 			string fxName = effectData.m_prefab.name;
 			GameObject gameObject = allPrefabs.Find((GameObject x) => x.name == fxName);
-			if (!(gameObject == null))
+			if (gameObject != null)
 			{
 				effectData.m_prefab = gameObject;
 			}

@@ -5,7 +5,7 @@ namespace ZallaTro;
 
 public class ShaderReplacment
 {
-	public string[] shaderlist = new string[49]
+	public string[] shaderlist = new string[]
 	{
 		"Custom/AlphaParticle", "Custom/Blob", "Custom/Bonemass", "Custom/Clouds", "Custom/Creature", "Custom/Decal", "Custom/Distortion", "Custom/Flow", "Custom/FlowOpaque", "Custom/Grass",
 		"Custom/GuiScroll", "Custom/Heightmap", "Custom/icon", "Custom/InteriorSide", "Custom/LitGui", "Custom/LitParticles", "Custom/mapshader", "Custom/ParticleDecal", "Custom/Piece", "Custom/Player",
@@ -18,8 +18,7 @@ public class ShaderReplacment
 
 	public void findShadersByName()
 	{
-		string[] array = shaderlist;
-		foreach (string name in array)
+		foreach (string name in shaderlist)
 		{
 			Shader shader = Shader.Find(name);
 			if (shader != null)
@@ -39,13 +38,12 @@ public class ShaderReplacment
 		{
 			return;
 		}
-		Renderer[] componentsInChildren = gameObject.GetComponentsInChildren<Renderer>();
-		if (componentsInChildren == null || componentsInChildren.Length == 0)
+		Renderer[] renderers = gameObject.GetComponentsInChildren<Renderer>();
+		if (renderers == null || renderers.Length == 0)
 		{
 			return;
 		}
-		Renderer[] array = componentsInChildren;
-		foreach (Renderer renderer in array)
+		foreach (Renderer renderer in renderers)
 		{
 			Material[] sharedMaterials = renderer.sharedMaterials;
 			if (sharedMaterials != null && sharedMaterials.Length != 0)
@@ -69,7 +67,7 @@ public class ShaderReplacment
 				continue;
 			}
 			string name = shader.name;
-			if (!(name == "Standard"))
+			if (name != "Standard")
 			{
 				if (name.Contains("Brivovel"))
 				{
