@@ -16,7 +16,7 @@ namespace NorleLix
 
             foreach (var gameObj in filteredList)
             {
-                var piece=(gameObj.GetComponent<Piece>());
+                var piece=gameObj.GetComponent<Piece>();
                 
                 if (piece != null&&names.Contains(gameObj.name))
                 {

@@ -76,7 +76,7 @@ namespace NorleLix
 			"Varsvin",
 			"Varsvin_Brute",
 			"Varsvin_Hunter",
-			"SeekerQueen" }; ;
+			"SeekerQueen" };
 			if (gameObject.name == "TheHive" || gameObject.name == "Haugbui" || gameObject.name == "Greydwarf_Mystic")
 			{
 				return;

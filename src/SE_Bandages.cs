@@ -29,10 +29,10 @@ public class SE_Bandages : SE_Stats
         if (m_tickInterval > 0.0)
         {
             m_tickTimer += dt;
-            if (m_tickTimer >= (double)m_tickInterval)
+            if (m_tickTimer >= m_tickInterval)
             {
                 m_tickTimer = 0.0f;
-                if (m_character.GetHealthPercentage() >= (double)m_healthPerTickMinHealthPercentage)
+                if (m_character.GetHealthPercentage() >= m_healthPerTickMinHealthPercentage)
                 {
                     if (m_healthPerTick > 0.0)
                         m_character.Heal(m_healthPerTick);
@@ -55,7 +55,7 @@ public class SE_Bandages : SE_Stats
         if (m_healthOverTimeTicks > 0.0)
         {
             m_healthOverTimeTimer += dt;
-            if (m_healthOverTimeTimer > (double)m_healthOverTimeInterval)
+            if (m_healthOverTimeTimer > m_healthOverTimeInterval)
             {
                 m_healthOverTimeTimer = 0.0f;
                 --m_healthOverTimeTicks;

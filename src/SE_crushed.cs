@@ -55,7 +55,7 @@ public class SE_crushed : StatusEffect
     public override void ModifySpeed(float baseSpeed, ref float speed)
     {
         speed = !m_character.IsSwimming()
-            ? (float)(speed + baseSpeed * m_speedModifier)
+            ? speed + baseSpeed * m_speedModifier
             : speed + (float)(baseSpeed * m_speedModifier * 0.5);
         if (speed >= 0.0)
             return;
