@@ -34,13 +34,13 @@ public class BaseLevelEffectSetupValue
 			Debug.LogWarning("I should not be here i am null");
 			return;
 		}
-		int num = 0;
+		int levelCount = 0;
 		if (levelEffects.m_levelSetups != null && levelEffects.m_levelSetups.Count > 0)
 		{
-			num = levelEffects.m_levelSetups.Count;
+			levelCount = levelEffects.m_levelSetups.Count;
 			setup = levelEffects.m_levelSetups.Last();
 		}
-		if (num != 0 && setup != null)
+		if (levelCount != 0 && setup != null)
 		{
 			scale = setup.m_scale;
 			saturation = setup.m_saturation;
@@ -54,7 +54,7 @@ public class BaseLevelEffectSetupValue
 		}
 		else
 		{
-			setValues(num, levelEffects);
+			setValues(levelCount, levelEffects);
 		}
 		if (levelEffects.m_character == null)
 		{
@@ -72,18 +72,18 @@ public class BaseLevelEffectSetupValue
 
 	private void EditDeer(LevelEffects levelEffects)
 	{
-		GameObject enableObject = levelEffects.m_levelSetups[0].m_enableObject;
-		GameObject enableObject2 = levelEffects.m_levelSetups[1].m_enableObject;
-		enabledObjectLevel2 = enableObject;
-		enabledObjectLevel3 = enableObject2;
-		Transform parent = enableObject.transform.parent;
-		GameObject gameObject = parent.Find("Antler1").gameObject;
-		enabledObject = gameObject;
-		levelEffects.m_levelSetups[0].m_enableObject = gameObject;
-		levelEffects.m_levelSetups[1].m_enableObject = gameObject;
+		GameObject level2Object = levelEffects.m_levelSetups[0].m_enableObject;
+		GameObject level3Object = levelEffects.m_levelSetups[1].m_enableObject;
+		enabledObjectLevel2 = level2Object;
+		enabledObjectLevel3 = level3Object;
+		Transform parent = level2Object.transform.parent;
+		GameObject antler1 = parent.Find("Antler1").gameObject;
+		enabledObject = antler1;
+		levelEffects.m_levelSetups[0].m_enableObject = antler1;
+		levelEffects.m_levelSetups[1].m_enableObject = antler1;
 	}
 
-	private void EditBoar(LevelEffects gameObject)
+	private void EditBoar(LevelEffects levelEffects)
 	{
 	}
 

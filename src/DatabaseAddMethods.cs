@@ -8,9 +8,9 @@ namespace NorleLix
     {
         public void AddItems(List<GameObject> items)
         {
-            foreach (GameObject front in items)
+            foreach (GameObject item in items)
             {
-                AddItem(front);      
+                AddItem(item);      
             }
         }
 	
@@ -48,7 +48,7 @@ namespace NorleLix
             }
             else
             {
-                UnityEngine.Debug.LogError("NorleLix:  " + $" - Status not found");
+                UnityEngine.Debug.LogError("NorleLix:  " + " - Status not found");
             }
         }
         
@@ -64,7 +64,7 @@ namespace NorleLix
             }
             else
             {
-                UnityEngine.Debug.LogError("NorleLix:  " + $" - Recipe not found");
+                UnityEngine.Debug.LogError("NorleLix:  " + " - Recipe not found");
             }
         }
         
@@ -77,14 +77,14 @@ namespace NorleLix
                 if (ObjectDB.instance.GetItemPrefab(newPrefab.name) == null)
                 {
                     ObjectDB.instance.m_items.Add(newPrefab);
-                    Dictionary<int, GameObject> m_itemByHash =
+                    Dictionary<int, GameObject> itemByHash =
                         (Dictionary<int, GameObject>)typeof(ObjectDB).GetField("m_itemByHash", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ObjectDB.instance);
-                    m_itemByHash[newPrefab.name.GetHashCode()] = newPrefab;
+                    itemByHash[newPrefab.name.GetHashCode()] = newPrefab;
                 }
             }
             else
             {
-                Debug.LogError("NorleLix:  " + newPrefab.name + $" - ItemDrop not found on prefab");
+                Debug.LogError("NorleLix:  " + newPrefab.name + " - ItemDrop not found on prefab");
             }
         }
     }

@@ -18,8 +18,8 @@ namespace NorleLix
                 currentLength=levelEffects.m_levelSetups.Count;
             }
 
-            var maxEntiries = 6;
-            var missingEntries = maxEntiries - currentLength;
+            var maxEntries = 6;
+            var missingEntries = maxEntries - currentLength;
             for (int i = 0; i < missingEntries; i++)
             {
                 var setup=createSetup(baseLevelEffectSetupValue.scale,baseLevelEffectSetupValue.saturation, baseLevelEffectSetupValue.hue, baseLevelEffectSetupValue.value,baseLevelEffectSetupValue.setEmmisive,baseLevelEffectSetupValue.emissive, baseLevelEffectSetupValue.sumValue*(i+1), missingEntries, i+1);
@@ -51,16 +51,16 @@ namespace NorleLix
         
         public LevelEffects CreateLevelEffectComponent(Transform visual)
         {
-            SkinnedMeshRenderer[] meshRenderer = visual.GetComponentsInChildren<SkinnedMeshRenderer>();
-            if (meshRenderer.Length > 1)
+            SkinnedMeshRenderer[] meshRenderers = visual.GetComponentsInChildren<SkinnedMeshRenderer>();
+            if (meshRenderers.Length > 1)
             {
                 Debug.LogWarning("To many renderers to create Visual Effects:" + visual.parent.name);
                 return null;
             }
-            if (meshRenderer.Length == 1)
+            if (meshRenderers.Length == 1)
             {
                 LevelEffects levelEffects = visual.gameObject.AddComponent<LevelEffects>();
-                levelEffects.m_mainRender = meshRenderer[0];
+                levelEffects.m_mainRender = meshRenderers[0];
                 levelEffects.m_character = visual.parent.gameObject.GetComponent<Humanoid>();
                 return levelEffects;
             }
@@ -69,7 +69,7 @@ namespace NorleLix
 
 
 
-        private LevelEffects.LevelSetup createSetup(float scale,float saturation,float hue,float value,bool isEmmisive,Color emission, float changeValue, int maxAmount, int lvl)
+        private LevelEffects.LevelSetup createSetup(float scale,float saturation,float hue,float value,bool isEmissive,Color emission, float changeValue, int maxAmount, int lvl)
         {
             LevelEffects.LevelSetup setup = new LevelEffects.LevelSetup();
             setup.m_scale = scale + changeValue;
@@ -77,7 +77,7 @@ namespace NorleLix
             setup.m_hue = hue + changeValue;
             setup.m_value = value + changeValue;
             setup.m_enableObject = pickEnabledObject(maxAmount, lvl);
-            setup.m_setEmissiveColor = isEmmisive;
+            setup.m_setEmissiveColor = isEmissive;
             setup.m_emissiveColor = new Color(emission.r + changeValue, emission.g + changeValue,
                 emission.b + changeValue, emission.a);
 

@@ -135,21 +135,21 @@ public class StatusEffectBuilder
             }
             case "Shield_MonsterRandomizer":
             {
-                List<EffectList.EffectData> list3 = new();
+                List<EffectList.EffectData> breakEffects = new();
                 var se_LevelShield = (SE_LevelShield)statusEffect;
                 // Each list holds one entry. Entries whose prefab was not found are removed, so a
                 // missing prefab leaves an empty array rather than an entry with a null prefab.
-                list3.Add(createEffectData(list, "fx_GoblinShieldBreak", true, "", true));
-                list3.RemoveAll(x => x.m_prefab == null);
-                se_LevelShield.m_breakEffects.m_effectPrefabs = list3.ToArray();
-                List<EffectList.EffectData> list2 = new();
-                list2.Add(createEffectData(list, "fx_GoblinShieldHit", true, "", true));
-                list2.RemoveAll(x => x.m_prefab == null);
-                se_LevelShield.m_hitEffects.m_effectPrefabs = list2.ToArray();
-                List<EffectList.EffectData> list5 = new();
-                list5.Add(createEffectData(list, "vfx_GoblinShield", true, "", true));
-                list5.RemoveAll(x => x.m_prefab == null);
-                se_LevelShield.m_startEffects.m_effectPrefabs = list5.ToArray();
+                breakEffects.Add(createEffectData(list, "fx_GoblinShieldBreak", true, "", true));
+                breakEffects.RemoveAll(x => x.m_prefab == null);
+                se_LevelShield.m_breakEffects.m_effectPrefabs = breakEffects.ToArray();
+                List<EffectList.EffectData> hitEffects = new();
+                hitEffects.Add(createEffectData(list, "fx_GoblinShieldHit", true, "", true));
+                hitEffects.RemoveAll(x => x.m_prefab == null);
+                se_LevelShield.m_hitEffects.m_effectPrefabs = hitEffects.ToArray();
+                List<EffectList.EffectData> startEffects = new();
+                startEffects.Add(createEffectData(list, "vfx_GoblinShield", true, "", true));
+                startEffects.RemoveAll(x => x.m_prefab == null);
+                se_LevelShield.m_startEffects.m_effectPrefabs = startEffects.ToArray();
                 break;
             }
         }
