@@ -1,4 +1,4 @@
-// Jobs 1-6: the plug-in as its hosts start it, with the patches that Launch.Awake applies.
+// The plug-in as its hosts start it, with the patches that Launch.Awake applies.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Jobs 7-13 and 15: the public calls that other code makes, on the stand-in game.
+// The public calls that other code makes, on the stand-in game.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

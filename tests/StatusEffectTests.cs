@@ -1,4 +1,4 @@
-// Job 14: the status effects as the game runs them on a character.
+// The status effects as the game runs them on a character.
 using UnityEngine;
 using Xunit;
 
